@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class checkCollision : MonoBehaviour {
+    const string OBSTACLE_TAG = "ObstacleTag";
+    public bool collision;
+    void Start () {
+        collision = false;
+
+    }
+
+    private void OnCollisionEnter2D(Collision2D c)
+    {
+        // Only the exact tag counts; once set, the flag stays true because nothing here clears it.
+        if (c.gameObject.tag == OBSTACLE_TAG)
+        {
+            
+            collision = true;
+        }
+    }
+
+}
