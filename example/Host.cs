@@ -97,6 +97,13 @@ public static class Host
         Engine.Frame();
     }
 
+    /// <summary>The Escape key, the Android back button, for one frame.</summary>
+    public static void Escape()
+    {
+        Engine.KeyDown(KeyCode.Escape);
+        Engine.Frame();
+    }
+
     /// <summary>A uGUI button's click: the public method of the scene's script, then the frame it falls in.
     /// False when no script has that method.</summary>
     public static bool Press(string method)

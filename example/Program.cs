@@ -37,7 +37,7 @@ static bool Run(string[] words)
         case "wait": Engine.Run(float.Parse(words[1])); return true;
         case "tap": Host.Tap(); return true;
         case "hold": Host.Hold(float.Parse(words[1])); return true;
-        case "escape": Engine.KeyDown(KeyCode.Escape); Engine.Frame(); return true;
+        case "escape": Host.Escape(); return true;
         case "press": return Host.Press(words[1]);
         case "click": Engine.Click(float.Parse(words[1]), float.Parse(words[2])); Engine.Frame(); return true;
         default: return false;

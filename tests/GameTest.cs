@@ -48,12 +48,6 @@ public abstract class GameTest : IDisposable
 
     protected static string TextOf(string tag) => GameObject.FindGameObjectWithTag(tag).GetComponent<Text>().text;
 
-    protected static void Escape()
-    {
-        Engine.KeyDown(KeyCode.Escape);
-        Engine.Frame();
-    }
-
     protected static void WithLanguage(string culture, Action action)
     {
         var device = CultureInfo.CurrentUICulture;

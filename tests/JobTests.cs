@@ -93,7 +93,7 @@ public class JobTests : GameTest
         }
         Begin("Main");
         Host.Press("openDorrira");
-        Escape();
+        Host.Escape();
         Assert.Contains("[open url] https://dorrira.com/", output.ToString());
         Assert.Contains("[quit]", output.ToString());
     }
@@ -200,7 +200,7 @@ public class JobTests : GameTest
         Engine.Frame();
         Assert.Equal("Main", Scene);
         Begin("Play");
-        Escape();
+        Host.Escape();
         Assert.Equal("Main", Scene);
     }
 
@@ -219,7 +219,7 @@ public class JobTests : GameTest
         Host.Press("goMain");
         Assert.Equal("Main", Scene);
         Begin("Retry");
-        Escape();
+        Host.Escape();
         Assert.Equal("Main", Scene);
     }
 
@@ -228,7 +228,7 @@ public class JobTests : GameTest
     {
         Begin("Main");
         Host.Press("startCredits");
-        Escape();
+        Host.Escape();
         Assert.Equal("Main", Scene);
         Engine.Frame();
         Host.Press("startCredits");
@@ -247,7 +247,7 @@ public class JobTests : GameTest
         Host.Press("changeStateVibration");
         Assert.True(Save.getStateVibration());
         Assert.NotNull(Icon("vibrationOn"));
-        Escape();
+        Host.Escape();
         Assert.Equal("Main", Scene);
         Engine.Frame();
         Host.Press("startSettings");

@@ -71,13 +71,13 @@ namespace UnityEngine
             foreach (var script in Scripts().Where(s => s.started)) Send(script, "Update");
             foreach (var r in routines.ToList())
             {
-                if (r.frame == frame || Time.time < r.at - 1e-4f) continue;
+                if (r.frame == frame || !Due(r.at)) continue;
                 routines.Remove(r);
                 if (r.owner != null) Resume(r.owner, r.routine);
             }
             labels.Clear();
             foreach (var script in Scripts().Where(s => s.started)) Send(script, "OnGUI");
-            foreach (var d in destroys.Where(d => d.at <= Time.time + 1e-4f).ToList())
+            foreach (var d in destroys.Where(d => Due(d.at)).ToList())
             {
                 destroys.Remove(d);
                 Remove(d.obj);
@@ -86,6 +86,9 @@ namespace UnityEngine
             ClearInput();
             frame++;
         }
+
+        /// <summary>Whether a time has come, allowing for the rounding of the summed frame times.</summary>
+        static bool Due(float at) => at <= Time.time + 1e-4f;
 
         internal static IEnumerable<Component> Components() => objects.SelectMany(o => o.components).ToList();
 
