@@ -36,6 +36,7 @@ public class Player : MonoBehaviour
 	MathHelper mathHelper;
 	bool activeVibration;
 	bool isSlowMode = false;
+	int pushCount = 0;
 
 	void Awake(){
 	}
@@ -209,7 +210,7 @@ public class Player : MonoBehaviour
 
 	/// <summary>
 	/// The guard stops a second push coroutine from starting for the same direction. The old one
-	/// exits when its flag is cleared.
+	/// exits when its flag is cleared or a newer push coroutine has started.
 	/// </summary>
 	void playerGoLeft(){
 		if(!isInGoLeft){
@@ -371,7 +372,8 @@ public class Player : MonoBehaviour
 	}
 
 	IEnumerator OnPlayerDelayGoLeft() { 
-		while(isInGoLeft && !endGame){
+		int push = ++pushCount;
+		while(isInGoLeft && !endGame && push == pushCount){
 			if(touchedStrong){
 				playerRigidBody.velocity += new Vector2( - forceImpulse, forceImpulse * 2 );
 			}
@@ -386,7 +388,8 @@ public class Player : MonoBehaviour
 	}
 
 	IEnumerator OnPlayerDelayGoRight() { 
-		while(isInGoRight && !endGame){
+		int push = ++pushCount;
+		while(isInGoRight && !endGame && push == pushCount){
 			if(touchedStrong){
 				playerRigidBody.velocity += new Vector2( forceImpulse, forceImpulse * 2 );
 			}

@@ -116,8 +116,14 @@ public class JobTests : GameTest
         Engine.Run(1);
         float side = Math.Sign(body.velocity.x);
         Host.Tap();
-        Engine.Run(1);
+        Engine.Run(0.3f);
+        float turning = body.velocity.x;
+        Host.Tap();
+        Host.Tap();
+        Engine.Run(0.7f);
         Assert.Equal(-side, Math.Sign(body.velocity.x));
+        // A quick tap back and forth leaves one push, 0.25 every 0.1 s, not two.
+        Assert.InRange(side * (turning - body.velocity.x), 1.5f, 2f);
         Assert.True(body.velocity.y < -1.5f);
         Host.Hold(1);
         Assert.True(body.velocity.y > -1);
