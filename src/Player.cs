@@ -58,23 +58,23 @@ public class Player : MonoBehaviour
         widthHalfOrtographic = widthOrtographic / 2f;
         heightHalfOrtographic = heightOrtographic / 2f;
 
-        backButtonX = widthCam * 0.01f;
-        backButtonY = heightCam * 0.85f;
+        backButtonX = widthCam * Constants.BACK_BUTTON_PERCENT_X;
+        backButtonY = heightCam * Constants.BACK_BUTTON_PERCENT_Y;
         // Both sides of the back button use this width-based value, so it stays square on any
         // aspect.
-        backButtonHeight = widthCam * 0.2f;
+        backButtonHeight = widthCam * Constants.BACK_BUTTON_HEIGHT_PERCENT_X;
 
         scoreValue = 0;
         timer = 0;
         isSlowMode = false;
 
-        scoreX = widthCam * 0.8f;
-        scoreY = heightCam * 0.01f;
-        scoreWidth = widthCam * 0.2f;
-        scoreHeight = heightCam * 0.1f;
+        scoreX = widthCam * Constants.SCORE_PERCENT_X;
+        scoreY = heightCam * Constants.SCORE_PERCENT_Y;
+        scoreWidth = widthCam * Constants.SCORE_WIDTH_PERCENT;
+        scoreHeight = heightCam * Constants.SCORE_HEIGHT_PERCENT;
 
-        dialogWidth = widthCam * 0.3f;
-        dialogHeight = heightCam * 0.05f;
+        dialogWidth = widthCam * Constants.DIALOG_WIDTH_PERCENT;
+        dialogHeight = heightCam * Constants.DIALOG_HEIGHT_PERCENT;
 
 		mathHelper = new MathHelper();
 		guistyle = mathHelper.configGuiStyle(font);
