@@ -55,9 +55,9 @@ public static class Host
                 typeof(Player).GetField(Field(name) + "Destroy").SetValue(player, Art<Sprite>(name + "-destroy"));
                 return Solid(name, Constants.OBSTACLE_TAG, radius);
             });
-            player.destroyAllInstance = Solid("destroyAll", Constants.DESTROY_ALL_TEXT_TAG, 0.4f);
-            player.moreTimeInstance = Solid("moreTime", Constants.MORE_TIME_TEXT_TAG, 0.4f);
-            player.slowSpeedInstance = Solid("maxSpeed", Constants.MAX_SPEED_TEXT_TAG, 0.4f);
+            player.destroyAllInstance = Solid("destroyAll", Constants.DESTROY_ALL_TAG, 0.4f);
+            player.moreTimeInstance = Solid("moreTime", Constants.MORE_TIME_TAG, 0.4f);
+            player.slowSpeedInstance = Solid("maxSpeed", Constants.MAX_SPEED_TAG, 0.4f);
             player.font = Art<Font>("font");
             player.backButtonTexture = Art<Texture>("back");
             player.shaderFollower = Art<Shader>("trail");

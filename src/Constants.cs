@@ -20,9 +20,9 @@ public class Constants {
     public const string TAP_TEXT_TAG = "TapText";
     public const string LONG_TEXT_TAG = "Long_text";
     public const string QUICK_TEXT_TAG = "Quick_text";
-    public const string DESTROY_ALL_TEXT_TAG = "DestroyAll";
-    public const string MORE_TIME_TEXT_TAG = "MoreTime";
-    public const string MAX_SPEED_TEXT_TAG = "MaxSpeed";
+    public const string DESTROY_ALL_TAG = "DestroyAll";
+    public const string MORE_TIME_TAG = "MoreTime";
+    public const string MAX_SPEED_TAG = "MaxSpeed";
 
     /// <summary>
     /// Fractions of screen size, so 0.85 on a 1200-pixel height is 1020 pixels.

@@ -246,14 +246,14 @@ public class Player : MonoBehaviour
 	}
 
 	void OnCollisionEnter2D(Collision2D c) {
-        if (c.gameObject.tag == "ObstacleTag"){
+        if (c.gameObject.tag == Constants.OBSTACLE_TAG){
 			if(activeVibration){
 				Handheld.Vibrate();
             }
 
 			gameEnd();
 		}
-        if (c.gameObject.tag == "DestroyAll"){
+        if (c.gameObject.tag == Constants.DESTROY_ALL_TAG){
 			if(activeVibration){
 				Handheld.Vibrate();
 			}
@@ -261,7 +261,7 @@ public class Player : MonoBehaviour
 			destroyAllObjects();
 			destroyAllComodins();
 		}
-        if (c.gameObject.tag == "MoreTime"){
+        if (c.gameObject.tag == Constants.MORE_TIME_TAG){
 			if(activeVibration){
 				Handheld.Vibrate();
 			}
@@ -271,7 +271,7 @@ public class Player : MonoBehaviour
 			// Five seconds equals 500 points, because the score is timer × 100.
 			timer+=5;
 		}
-        if (c.gameObject.tag == "MaxSpeed"){
+        if (c.gameObject.tag == Constants.MAX_SPEED_TAG){
 			if(activeVibration){
 				Handheld.Vibrate();
 			}
@@ -416,7 +416,7 @@ public class Player : MonoBehaviour
 	/// </summary>
 	void destroyAllObjects(){
 		GameObject[] gameObjects;
-		gameObjects = GameObject.FindGameObjectsWithTag("ObstacleTag");
+		gameObjects = GameObject.FindGameObjectsWithTag(Constants.OBSTACLE_TAG);
 
 		for (var i = 0 ; i < gameObjects.Length ; i ++) {
 			if(gameObjects[i].GetComponent<SpriteRenderer>().sprite.name == "planet1-big"){
@@ -474,17 +474,17 @@ public class Player : MonoBehaviour
 	void destroyAllComodins(){
 		GameObject[] gameObjects;
 		
-		gameObjects = GameObject.FindGameObjectsWithTag("MoreTime");
+		gameObjects = GameObject.FindGameObjectsWithTag(Constants.MORE_TIME_TAG);
 		for (var i = 0 ; i < gameObjects.Length ; i ++) {
 			Destroy(gameObjects[i]);
 		}
 
-		gameObjects = GameObject.FindGameObjectsWithTag("DestroyAll");
+		gameObjects = GameObject.FindGameObjectsWithTag(Constants.DESTROY_ALL_TAG);
 		for (var i = 0 ; i < gameObjects.Length ; i ++) {
 			Destroy(gameObjects[i]);
 		}
 
-		gameObjects = GameObject.FindGameObjectsWithTag("MaxSpeed");
+		gameObjects = GameObject.FindGameObjectsWithTag(Constants.MAX_SPEED_TAG);
 		for (var i = 0 ; i < gameObjects.Length ; i ++) {
 			Destroy(gameObjects[i]);
 		}

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 public class checkCollision : MonoBehaviour {
-    const string OBSTACLE_TAG = "ObstacleTag";
     public bool collision;
     void Start () {
         collision = false;
@@ -11,7 +10,7 @@ public class checkCollision : MonoBehaviour {
     private void OnCollisionEnter2D(Collision2D c)
     {
         // Only the exact tag counts; once set, the flag stays true because nothing here clears it.
-        if (c.gameObject.tag == OBSTACLE_TAG)
+        if (c.gameObject.tag == Constants.OBSTACLE_TAG)
         {
             
             collision = true;
