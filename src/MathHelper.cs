@@ -59,7 +59,7 @@ public class MathHelper : MonoBehaviour
 
         // The upper bound is excluded, so the index is always valid; an empty array makes it
         // throw.
-        int randomValue = Random.Range(0, (int)arrayObjects.Length);
+        int randomValue = Random.Range(0, arrayObjects.Length);
 
         return arrayObjects[randomValue];
     }

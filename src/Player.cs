@@ -407,7 +407,7 @@ public class Player : MonoBehaviour
 			GetComponent<SpriteRenderer>().sprite = lostGamePlayer;
 		}
 		Destroy(GetComponent<Rigidbody2D>());
-		playerRigidBody.velocity = new Vector2(0, 0) * 0;
+		playerRigidBody.velocity = new Vector2(0, 0);
 	}
 
 	/// <summary>
